@@ -77,9 +77,10 @@ internal static class UnmanagedExports
         return 1;
     }
     /// <summary>
-    /// Not exported as shown; returns 1 on success and 0 on any exception, matching the NST
+    /// Exported by name for the host; returns 1 on success and 0 on any exception, matching the NST
     /// convention.
     /// </summary>
+    [DllExport("RemoveTicker", CallingConvention = CallingConvention.StdCall)]
     private static int RemoveTicker(
         [MarshalAs(UnmanagedType.LPStr)] string ticker,
         float barInterval)
@@ -104,6 +105,7 @@ internal static class UnmanagedExports
             
         }
     }
+    [DllExport("RequestTicker", CallingConvention = CallingConvention.StdCall)]
     private static int RequestTicker(
         [MarshalAs(UnmanagedType.LPStr)] string ticker, //Possible Dataloadn symbolname like IBM, AAPL, EUR/USD etc. Must be assigned.
         [MarshalAs(UnmanagedType.LPStr)] string description,//Description of data or title of data. Must be assigned
