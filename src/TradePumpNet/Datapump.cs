@@ -56,6 +56,9 @@ namespace TradePumpNet
         public void Start()
         {
             Logger.Log("Start Pump");
+            QuoteFeed feed = new QuoteFeed();
+            feed.Ticks += OnTick;
+            feed.Start();
         }
         public void GetBars(String ticker, double julianStartDate, int interval)
         {

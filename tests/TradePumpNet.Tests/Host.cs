@@ -14,11 +14,13 @@ namespace TradePumpNet.Tests
     {
         readonly Process _process;
 
-        public Host()
+        public Host(String quotes = null)
         {
             ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "NstHost.dll"));
             info.RedirectStandardInput = true;
             info.RedirectStandardOutput = true;
+            if (quotes != null)
+                info.Environment["TRADEPUMP_QUOTES"] = quotes;
             _process = Process.Start(info);
         }
 
