@@ -39,14 +39,14 @@ namespace TradePumpNet
                 if (charts != null)
                 {
 
-                    foreach (var tick in charts)
+                    foreach (var chart in charts)
                     {
                         // Each row is three values then a commit; the commit must come last or the
                         // host receives a partial row. Close is fed from Bid.
-                        UnmanagedExports.NSTSETVALUE(tick.Symbol, tick.Interval, 1, item.TimeStamp.ToOADate());
-                        UnmanagedExports.NSTSETVALUE(tick.Symbol, tick.Interval, 2, item.Bid);
-                        UnmanagedExports.NSTSETVALUE(tick.Symbol, tick.Interval, 3, item.Vol);
-                        UnmanagedExports.NSTCOMMITROW(tick.Symbol,tick.Interval);
+                        UnmanagedExports.NSTSETVALUE(chart.Symbol, chart.Interval, 1, item.TimeStamp.ToOADate());
+                        UnmanagedExports.NSTSETVALUE(chart.Symbol, chart.Interval, 2, item.Bid);
+                        UnmanagedExports.NSTSETVALUE(chart.Symbol, chart.Interval, 3, item.Vol);
+                        UnmanagedExports.NSTCOMMITROW(chart.Symbol,chart.Interval);
                     }
                 }
             }
