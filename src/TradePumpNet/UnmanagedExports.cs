@@ -18,7 +18,7 @@ internal static class UnmanagedExports
     [MarshalAs(UnmanagedType.LPStr)] string ticker, //; { Ticker or Symbol }
     [MarshalAs(UnmanagedType.LPStr)] string description, //; { Title or description which is displayed in plot window }
     float barInterval, //; { defines the type of series. 0 all ticks, -1 - 1Sec bar, -2 - 2 Sec bar, 60 - 1 min bar interval, -86400 - Daily bar }
-    int numColumns,//; { the number of columns of the week which contains the week's Date/Time
+    int numColumns,//; { the number of columns of the row which contains the row's Date/Time
     [MarshalAs(UnmanagedType.LPStr)] string category, //; { Chart sheet category. Sheets are put under category tab in TradeStation}
     double firstDateAvailable //; {if there is historical data, the available date/time in visual basic date format; set to zero if not known}
     );
@@ -27,7 +27,7 @@ internal static class UnmanagedExports
     public static extern int NSTSETLABEL(
     [MarshalAs(UnmanagedType.LPStr)] string ticker, // ;{ same ticker as NSTSETUPDATA }
     float barInterval, //; { same barinterval as NSTSETUPDATA }
-    int col, //; { column index of the week with label }
+    int col, //; { column index of the row with label }
     [MarshalAs(UnmanagedType.LPStr)] string label //; { label of the column }
     );
 
